@@ -42,6 +42,7 @@ namespace AACclient
             this.clearScreenToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
             this.refreshToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.writeToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.clearScreenToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.contextMenuForOutputTab = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.writeOutputFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
@@ -162,9 +163,10 @@ namespace AACclient
             this.contextMenuForSourceTab.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.clearScreenToolStripMenuItem2,
             this.refreshToolStripMenuItem1,
-            this.writeToolStripMenuItem1});
+            this.writeToolStripMenuItem1,
+            this.clearScreenToolStripMenuItem1});
             this.contextMenuForSourceTab.Name = "contextMenuForSourceTab";
-            this.contextMenuForSourceTab.Size = new System.Drawing.Size(150, 70);
+            this.contextMenuForSourceTab.Size = new System.Drawing.Size(150, 92);
             // 
             // clearScreenToolStripMenuItem2
             // 
@@ -186,6 +188,13 @@ namespace AACclient
             this.writeToolStripMenuItem1.Size = new System.Drawing.Size(149, 22);
             this.writeToolStripMenuItem1.Text = "Write";
             this.writeToolStripMenuItem1.Click += new System.EventHandler(this.writeToolStripMenuItem1_Click);
+            // 
+            // clearScreenToolStripMenuItem1
+            // 
+            this.clearScreenToolStripMenuItem1.Name = "clearScreenToolStripMenuItem1";
+            this.clearScreenToolStripMenuItem1.Size = new System.Drawing.Size(149, 22);
+            this.clearScreenToolStripMenuItem1.Text = "Copy as comment";
+            this.clearScreenToolStripMenuItem1.Click += new System.EventHandler(this.clearScreenToolStripMenuItem1_Click);
             // 
             // contextMenuForOutputTab
             // 
@@ -372,6 +381,7 @@ namespace AACclient
         private ToolStripMenuItem enableEditingToolStripMenuItem;
         private ToolStripMenuItem refreshToolStripMenuItem1;
         private ToolStripMenuItem writeToolStripMenuItem1;
+        private ToolStripMenuItem clearScreenToolStripMenuItem1;
 
        
     }

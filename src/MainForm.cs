@@ -1759,10 +1759,10 @@ namespace AACclient
           
             {
                 // Only add and sub have signed forms, adds and subs. Any operand in the signed
-                // list switches the opcode. The comparison uses the lowercased token.
+                // list switches the opcode, whatever the case it is written in.
                 if (needSignedOpcode)
                     for (ndx = 0; ndx < LineParts.Count; ndx ++)
-                        if (SignedVars.Contains (LineParts[ndx].ToLower ()))
+                        if (ListContainsCaseInsensitive(SignedVars, LineParts[ndx]))
                         {
                             opcode += "s";
                             break;
@@ -2221,7 +2221,7 @@ namespace AACclient
                         paramNames.Add(SubroutineNamesAndParams[ndx][ndx2]);
 
                     paramNames.RemoveAt(0);
-                    if (paramNames[0] == "result")
+                    if (paramNames.Count > 0 && paramNames[0] == "result")
                         paramNames.RemoveAt(0);
                     
                     
@@ -2323,7 +2323,8 @@ namespace AACclient
                             // get the next param of the called sub
                             string aParam = ComposeSubroutineParameterName (curSubName, parameterCount);
 
-                            if (aParam == "???")
+                            // "f ( )" passes no argument, so it needs no parameter.
+                            if (aParam == "???" && savedLineParts.IndexOf(")", ndx2) != ndx2 + 1)
                             {
                                 ShowColoredLine("=========== no such parameter in following line =========", ErrorColor);
                             }
@@ -2447,7 +2448,7 @@ namespace AACclient
                     ShowColoredLine("=========== missing [ or ] in array element =============",ErrorColor);
                     break;
                 }
-                if (ArrayNames.Contains (LineParts[0].ToLower ()))
+                if (ListContainsCaseInsensitive(ArrayNames, LineParts[0]))
                 {
                     ShowColoredLine("=========== duplicate array declaration =================", ErrorColor);
                     break;
@@ -2477,7 +2478,7 @@ namespace AACclient
         {
             for (int ndx = 0; ndx < LineParts.Count; ndx++)
             {
-                if (SignedVars.Contains(LineParts[ndx]))
+                if (ListContainsCaseInsensitive(SignedVars, LineParts[ndx]))
                     return true;
                 if (LineParts[ndx] == "[")
                     ndx++;  // skip past '[' keeps us from reading into array elements,
@@ -2880,6 +2881,7 @@ namespace AACclient
 
 
                     CaseTargLabels[CaseLevel - 1] = "";
+                    CaseOtherwiseCount[CaseLevel - 1] = 0;
 
                 }
                 else
@@ -3026,11 +3028,9 @@ namespace AACclient
             else if (LineParts[0].ToLower() == "otherwise")
             {
                 /* equivalence is:
-                 label X
-                     jmp done
-                 label Y    ' clear X
+                     jmp done   ' ends the arm above, as each is does
+                 label X        ' target of the last is: only unmatched values get here
                      stuff
-                 label zero ' reset 
                  label done
                  */ 
                 CaseOtherwiseCount[CaseLevel - 1] ++;
@@ -3038,6 +3038,14 @@ namespace AACclient
                 { 
                     ShowColoredLine("============ duplicate otherwise found =========================",ErrorColor);
                     return;
+                }
+
+                if (CaseTargLabels[CaseLevel - 1] != "")
+                { 
+                    ClearExtraCodeLine();
+                    ExtraCodeLine.opcode = "jmp";
+                    ExtraCodeLine.left = "#" + CaseExitStack.Peek();
+                    PrettyPrintCodeLine(ExtraCodeLine);
                 }
 
                 ClearExtraCodeLine();
