@@ -3609,15 +3609,17 @@ namespace AACclient
 
         private void SetTabStops()
         {
-            TabStopDialog dlg = new TabStopDialog();
-            dlg.SetSettingsString(TabStopString);
-
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (TabStopDialog dlg = new TabStopDialog())
             {
-                string newTabStopString = dlg.GetSettingsString();
-                SetTabStopsFromString(newTabStopString, TabStops);
-                TabStopString = newTabStopString;
+                dlg.SetSettingsString(TabStopString);
+
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    string newTabStopString = dlg.GetSettingsString();
+                    SetTabStopsFromString(newTabStopString, TabStops);
+                    TabStopString = newTabStopString;
                 
+                }
             }
         }
 

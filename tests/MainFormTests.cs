@@ -37,6 +37,50 @@ namespace AACclient.Tests
         }
 
         /// <summary>
+        /// Sends the key down and up to the Source box, as typing it there does.
+        /// </summary>
+        private static void PressKey(MainForm form, RichTextBox source, Keys key)
+        {
+            foreach (string handler in new[] { "rtxSource_KeyDown", "rtxSource_KeyUp" })
+                typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { source, new KeyEventArgs(key) });
+        }
+
+        /// <summary>
+        /// A modal window blocks the click that opens it, so a timer answers it once it shows.
+        /// </summary>
+        private static void AnswerWhenShown(string title, Action<Form> answer)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Visible && open.Text == title);
+                if (window != null)
+                {
+                    timer.Dispose();
+                    answer(window);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Under Mono a file dialog is a Form with an editable ComboBox for the name.
+        /// </summary>
+        private static void AnswerFileDialog(string title, string fileName)
+        {
+            AnswerWhenShown(title, dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                dialog.Controls.OfType<Button>().Single(button => button.Text == "Open" || button.Text == "Save").PerformClick();
+            });
+        }
+
+        private static string NewFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        }
+
+        /// <summary>
         /// Puts the source on the Source tab, selects the Output tab and returns the output lines.
         /// </summary>
         private static string[] Translate(MainForm form, params string[] sourceLines)
@@ -227,17 +271,65 @@ namespace AACclient.Tests
         }
 
         [Fact]
-        public void RefreshReadsTheSourceFileIntoTheSourceTab()
+        public void OpenReadsTheChosenFileAndEnablesWriteAndRefresh()
         {
-            string fileName = Path.Combine(Path.GetTempPath(), "refresh-aac.spin");
+            string fileName = Path.Combine(NewFolder(), "open-aac.spin");
             File.WriteAllLines(fileName, new[] { "DAT org 0", "'' x = 1" });
             using (MainForm form = new MainForm())
             {
-                // File > Open sets the name through its dialog, then reads the file the same way.
-                typeof(MainForm).GetField("CurrentSourceFilename", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, fileName);
-                Item(form, "refreshToolStripMenuItem1").Enabled = true;
+                form.Show();
+                AnswerFileDialog("Open", fileName);
+                Item(form, "openToolStripMenuItem").PerformClick();
+                Assert.Equal(new[] { "DAT org 0", "'' x = 1", "" }, Find<RichTextBox>(form, "rtxSource").Lines);
+                Assert.True(Item(form, "refreshToolStripMenuItem").Enabled);
+                Assert.True(Item(form, "writeToolStripMenuItem").Enabled);
+            }
+        }
+
+        [Fact]
+        public void RefreshReadsTheSourceFileAgain()
+        {
+            string fileName = Path.Combine(NewFolder(), "refresh-aac.spin");
+            File.WriteAllLines(fileName, new[] { "DAT org 0" });
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                AnswerFileDialog("Open", fileName);
+                Item(form, "openToolStripMenuItem").PerformClick();
+                File.WriteAllLines(fileName, new[] { "DAT org 0", "'' x = 1" });
                 Item(form, "refreshToolStripMenuItem1").PerformClick();
                 Assert.Equal(new[] { "DAT org 0", "'' x = 1", "" }, Find<RichTextBox>(form, "rtxSource").Lines);
+            }
+        }
+
+        [Fact]
+        public void WriteOnTheSourceTabSavesUnderAnAacName()
+        {
+            string folder = NewFolder();
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Find<RichTextBox>(form, "rtxSource").Text = "DAT org 0\n'' x = 1";
+                AnswerFileDialog("Save As", Path.Combine(folder, "name.spin"));
+                Item(form, "writeToolStripMenuItem").PerformClick();
+            }
+            Assert.Equal(new[] { "DAT org 0", "'' x = 1" }, File.ReadAllLines(Path.Combine(folder, "name-aac.spin")));
+            Assert.False(File.Exists(Path.Combine(folder, "name.spin")));
+        }
+
+        [Fact]
+        public void WriteOnTheOutputTabSavesTheTranslation()
+        {
+            string fileName = Path.Combine(NewFolder(), "name.spin");
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                string[] output = Translate(form, "DAT org 0", "'' x = 1");
+                // A mouse click on the tab raises Click; selecting it by index does not.
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find<TabControl>(form, "tabControl1"), new object[] { EventArgs.Empty });
+                AnswerFileDialog("Save As", fileName);
+                Item(form, "writeToolStripMenuItem").PerformClick();
+                Assert.Equal(output, File.ReadAllLines(fileName));
             }
         }
 
@@ -261,15 +353,33 @@ namespace AACclient.Tests
         }
 
         [Fact]
-        public void TabStopDialogAcceptsAnAscendingList()
+        public void SetTabsRefusesABadListAndTakesTheNextGoodOne()
         {
-            using (TabStopDialog dialog = new TabStopDialog())
+            using (MainForm form = new MainForm())
             {
-                dialog.SetSettingsString("4 10 20");
-                dialog.Show();
-                Find<Button>(dialog, "okButton").PerformClick();
-                Assert.Equal(DialogResult.OK, dialog.DialogResult);
-                Assert.Equal("4 10 20", dialog.GetSettingsString());
+                form.Show();
+                Item(form, "enableEditingToolStripMenuItem").PerformClick();
+                Form dialog = null;
+                bool openAfterRefusal = false;
+                AnswerWhenShown("Set Tabs", window =>
+                {
+                    dialog = window;
+                    TextBox tabStops = Find<TextBox>(dialog, "tabStopTextBox");
+                    tabStops.Text = "10 5 20";
+                    AnswerWhenShown("Value or sequence error", message => message.Close());
+                    Find<Button>(dialog, "okButton").PerformClick();
+                    openAfterRefusal = dialog.Visible;
+                    tabStops.Text = "4 10 20";
+                    Find<Button>(dialog, "okButton").PerformClick();
+                });
+                Item(form, "setTabsToolStripMenuItem").PerformClick();
+                Assert.True(openAfterRefusal);
+                Assert.True(dialog.IsDisposed);
+
+                RichTextBox source = Find<RichTextBox>(form, "rtxSource");
+                source.Focus();
+                PressKey(form, source, Keys.Tab);
+                Assert.Equal(4, source.SelectionStart);
             }
         }
 
@@ -285,18 +395,14 @@ namespace AACclient.Tests
                 source.Text = "ab";
                 source.Focus();
                 source.SelectionStart = 2;
-                MethodInfo keyDown = typeof(MainForm).GetMethod("rtxSource_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
-                MethodInfo keyUp = typeof(MainForm).GetMethod("rtxSource_KeyUp", BindingFlags.NonPublic | BindingFlags.Instance);
-
-                keyDown.Invoke(form, new object[] { source, new KeyEventArgs(Keys.Tab) });
-                keyUp.Invoke(form, new object[] { source, new KeyEventArgs(Keys.Tab) });
+                PressKey(form, source, Keys.Tab);
                 Assert.Equal("ab      ", source.Text);
                 Assert.Equal(8, source.SelectionStart);
 
                 source.SelectionStart = 0;
-                keyDown.Invoke(form, new object[] { source, new KeyEventArgs(Keys.Insert) });
+                PressKey(form, source, Keys.Insert);
                 Assert.Equal(1, source.SelectionLength);
-                keyDown.Invoke(form, new object[] { source, new KeyEventArgs(Keys.Insert) });
+                PressKey(form, source, Keys.Insert);
                 Assert.Equal(0, source.SelectionLength);
             }
         }
