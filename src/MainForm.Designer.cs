@@ -213,7 +213,7 @@ namespace AACclient
             // 
             // saveFileDialog
             // 
-            this.saveFileDialog.DefaultExt = "\"-aac.spin\"";
+            this.saveFileDialog.DefaultExt = "spin";
             this.saveFileDialog.Filter = "Spin files|*.spin|All files|*.*";
             // 
             // menuStrip1

@@ -213,14 +213,14 @@ namespace AACclient
             "muxc", "muxnc", "muxz", "muxnz", 
             "hubop", "fit", "res", 
             "waitcnt", "waitpeq", "waitpne", "waitvid", 
-            "djnz", "jmp", "jmpret", "tjnz", "tjz", 
+            "djnz", "jmpret", "tjnz", "tjz", 
             "rdbyte", "rdword", "rdlong", "wrbyte", "wrword", "wrlong"
         } ;
 
         private List<string> Op1Opcodes = new List<string>() 
         {
             "clkset", "cogid", "coginit", "cogstop", "lockclr", "locknew", "lockret", "lockset",
-            "call", "org"
+            "call", "org", "jmp"
         }; 
         private List<string> Op0Opcodes = new List<string>() { "nop", "ret" }; 
 
@@ -1271,9 +1271,14 @@ namespace AACclient
                 if (SyntaxErrorIfLinePartsCountLessThan(1))
                     return;
 
-                // A one-operand opcode takes its operand as written. A named constant is accepted
-                // too; "call" reaches this point with "#name".
-                if (IsVariableName(LineParts[0]) || IsANamedConstant(LineParts[0]))
+                // A one-operand opcode takes its operand as written, after a "#" if one is given.
+                // A number or named constant is accepted too; "call" reaches this point with "#name".
+                if (LineParts[0] == "#" && LineParts.Count > 1)
+                {
+                    MainCodeLine.left = "#";
+                    LineParts.RemoveAt(0);
+                }
+                if (IsVariableName(LineParts[0]) || IsAConstant(LineParts[0]) || IsANamedConstant(LineParts[0]))
                 {
                     MainCodeLine.left += LineParts[0];
                 }
@@ -1603,7 +1608,6 @@ namespace AACclient
                             return;
                         }
                         
-                        ClearExtraCodeLine();
                         ExtraCodeLine.opcode = "movs";
                         ExtraCodeLine.left = equivLabel;
                         if (IsAConstant(endList[0]) || IsANamedConstant(endList[0]))
@@ -1707,6 +1711,7 @@ namespace AACclient
                             LineParts.RemoveRange (0, ndx+1);
 
                             this.ProcessSubroutineCall ();
+                            ClearMainCodeLine();
 
                             LineParts.Clear();
                             for (int ndx2 = 0; ndx2 < holdingList.Count; ndx2++)
@@ -2013,9 +2018,7 @@ namespace AACclient
 
                 if (LineParts.Count == 4)
                 {
-                    CodeFieldWidth.Clear();
-                    foreach (string token in LineParts)
-                        CodeFieldWidth.Add(int.Parse(token));
+                    CodeFieldWidth = LineParts.ConvertAll(int.Parse);
                 }
                 else
                 {
@@ -3068,6 +3071,7 @@ namespace AACclient
 
                 ClearExtraCodeLine();
                 ExtraCodeLine.label = CaseExitStack.Pop();
+                CaseRegNameStack.Pop();
                 PrettyPrintCodeLine(ExtraCodeLine);
                 if (CaseLevel < 0)
                 { 

@@ -239,6 +239,27 @@ namespace AACclient.Tests
         }
 
         [Fact]
+        public void InnerCaseGivesTheOuterArmsTheirRegisterBack()
+        {
+            string[] output = Generated(Translate("'' case x", "'' is 1", "'' case y", "'' is 2", "'' otherwise", "'' endcase", "'' is 3", "'' otherwise", "'' endcase"));
+            Assert.Equal("aac2          cmp       x, #3                   wz,wc", output[8]);
+        }
+
+        [Fact]
+        public void LabelsGoOnTheFirstGeneratedLineOnly()
+        {
+            string[] output = Generated(Translate("'' declaresub f ( )", "'' top x = f ( )", "'' next x = * p"));
+            Assert.Equal(new[]
+            {
+                "top           call      #f",
+                "              mov       x, f_result",
+                "next          movs      aac1, p",
+                "              nop       ' required for next inst to work}",
+                "aac1          mov       x, 0-0",
+            }, output);
+        }
+
+        [Fact]
         public void CallsWithEmptyParenthesesCallWithoutErrors()
         {
             string[] output = Generated(Translate("'' declaresub void g ( )", "'' declaresub f ( )", "'' g ( )", "'' x = f ( )"));
@@ -312,9 +333,19 @@ namespace AACclient.Tests
                 Find<RichTextBox>(form, "rtxSource").Text = "DAT org 0\n'' x = 1";
                 AnswerFileDialog("Save As", Path.Combine(folder, "name.spin"));
                 Item(form, "writeToolStripMenuItem").PerformClick();
+
+                // With All files chosen, a name without extension gets the default one.
+                AnswerWhenShown("Save As", dialog =>
+                {
+                    dialog.Controls.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDownList && box.Items.Count == 2).SelectedIndex = 1;
+                    dialog.Controls.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.Combine(folder, "plain");
+                    dialog.Controls.OfType<Button>().Single(button => button.Text == "Save").PerformClick();
+                });
+                Item(form, "writeToolStripMenuItem").PerformClick();
             }
             Assert.Equal(new[] { "DAT org 0", "'' x = 1" }, File.ReadAllLines(Path.Combine(folder, "name-aac.spin")));
             Assert.False(File.Exists(Path.Combine(folder, "name.spin")));
+            Assert.True(File.Exists(Path.Combine(folder, "plain-aac.spin")));
         }
 
         [Fact]
