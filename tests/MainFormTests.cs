@@ -64,12 +64,15 @@ namespace AACclient.Tests
         }
 
         /// <summary>
-        /// Under Mono a file dialog is a Form with an editable ComboBox for the name.
+        /// Under Mono a file dialog is a Form with an editable ComboBox for the name. allFiles picks
+        /// the second filter, All files.
         /// </summary>
-        private static void AnswerFileDialog(string title, string fileName)
+        private static void AnswerFileDialog(string title, string fileName, bool allFiles = false)
         {
             AnswerWhenShown(title, dialog =>
             {
+                if (allFiles)
+                    dialog.Controls.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDownList && box.Items.Count == 2).SelectedIndex = 1;
                 dialog.Controls.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
                 dialog.Controls.OfType<Button>().Single(button => button.Text == "Open" || button.Text == "Save").PerformClick();
             });
@@ -335,12 +338,7 @@ namespace AACclient.Tests
                 Item(form, "writeToolStripMenuItem").PerformClick();
 
                 // With All files chosen, a name without extension gets the default one.
-                AnswerWhenShown("Save As", dialog =>
-                {
-                    dialog.Controls.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDownList && box.Items.Count == 2).SelectedIndex = 1;
-                    dialog.Controls.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.Combine(folder, "plain");
-                    dialog.Controls.OfType<Button>().Single(button => button.Text == "Save").PerformClick();
-                });
+                AnswerFileDialog("Save As", Path.Combine(folder, "plain"), allFiles: true);
                 Item(form, "writeToolStripMenuItem").PerformClick();
             }
             Assert.Equal(new[] { "DAT org 0", "'' x = 1" }, File.ReadAllLines(Path.Combine(folder, "name-aac.spin")));
