@@ -42,7 +42,7 @@ namespace AACclient
             this.clearScreenToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
             this.refreshToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.writeToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.clearScreenToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.copyAsCommentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.contextMenuForOutputTab = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.writeOutputFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
@@ -154,7 +154,7 @@ namespace AACclient
             this.rtxOutput.WordWrap = false;
             this.rtxOutput.KeyDown += new System.Windows.Forms.KeyEventHandler(this.rtxSource_KeyDown);
             this.rtxOutput.MouseUp += new System.Windows.Forms.MouseEventHandler(this.rtxOutput_MouseUp);
-            this.rtxOutput.VisibleChanged += new System.EventHandler(this.rtxOutput_Enter);
+            this.rtxOutput.VisibleChanged += new System.EventHandler(this.rtxOutput_VisibleChanged);
             this.rtxOutput.KeyUp += new System.Windows.Forms.KeyEventHandler(this.rtxSource_KeyUp);
             // 
             // contextMenuForSourceTab
@@ -164,7 +164,7 @@ namespace AACclient
             this.clearScreenToolStripMenuItem2,
             this.refreshToolStripMenuItem1,
             this.writeToolStripMenuItem1,
-            this.clearScreenToolStripMenuItem1});
+            this.copyAsCommentToolStripMenuItem});
             this.contextMenuForSourceTab.Name = "contextMenuForSourceTab";
             this.contextMenuForSourceTab.Size = new System.Drawing.Size(150, 92);
             // 
@@ -189,12 +189,12 @@ namespace AACclient
             this.writeToolStripMenuItem1.Text = "Write";
             this.writeToolStripMenuItem1.Click += new System.EventHandler(this.writeToolStripMenuItem1_Click);
             // 
-            // clearScreenToolStripMenuItem1
+            // copyAsCommentToolStripMenuItem
             // 
-            this.clearScreenToolStripMenuItem1.Name = "clearScreenToolStripMenuItem1";
-            this.clearScreenToolStripMenuItem1.Size = new System.Drawing.Size(149, 22);
-            this.clearScreenToolStripMenuItem1.Text = "Copy as comment";
-            this.clearScreenToolStripMenuItem1.Click += new System.EventHandler(this.clearScreenToolStripMenuItem1_Click);
+            this.copyAsCommentToolStripMenuItem.Name = "copyAsCommentToolStripMenuItem";
+            this.copyAsCommentToolStripMenuItem.Size = new System.Drawing.Size(149, 22);
+            this.copyAsCommentToolStripMenuItem.Text = "Copy as comment";
+            this.copyAsCommentToolStripMenuItem.Click += new System.EventHandler(this.copyAsCommentToolStripMenuItem_Click);
             // 
             // contextMenuForOutputTab
             // 
@@ -381,7 +381,7 @@ namespace AACclient
         private ToolStripMenuItem enableEditingToolStripMenuItem;
         private ToolStripMenuItem refreshToolStripMenuItem1;
         private ToolStripMenuItem writeToolStripMenuItem1;
-        private ToolStripMenuItem clearScreenToolStripMenuItem1;
+        private ToolStripMenuItem copyAsCommentToolStripMenuItem;
 
        
     }

@@ -3327,7 +3327,7 @@ namespace AACclient
         }
 
         // comment start for copying code to clipboard
-        private void clearScreenToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void copyAsCommentToolStripMenuItem_Click(object sender, EventArgs e)
         {
             rtxSource.Copy();
            
@@ -3399,10 +3399,10 @@ namespace AACclient
         }
 
         /// <summary>
-        /// Wired to VisibleChanged, so the source is translated again every time the Output tab
-        /// becomes visible or hidden. The output therefore always reflects the current source text.
+        /// The source is translated again every time the Output tab becomes visible or hidden. The
+        /// output therefore always reflects the current source text.
         /// </summary>
-        private void rtxOutput_Enter(object sender, EventArgs e)
+        private void rtxOutput_VisibleChanged(object sender, EventArgs e)
         {
             SetTabStopsFromString(this.TabStopString, TabStops);
             this.ProcessSourceFile();
@@ -3438,7 +3438,7 @@ namespace AACclient
             rtxSource.Clear();
         }
 
-        private void displayHelpManuaToolStripMenuItem_Click(object sender, EventArgs e)
+        private void displayHelpManualToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.ShowHelpManual();
         }

@@ -487,7 +487,7 @@ namespace AACclient.Tests
                 RichTextBox source = Find<RichTextBox>(form, "rtxSource");
                 source.Text = "mov x, #1\nmov y, #2\nnop";
                 source.Select(0, "mov x, #1\nmov y, #2".Length);
-                Item(form, "clearScreenToolStripMenuItem1").PerformClick();
+                Item(form, "copyAsCommentToolStripMenuItem").PerformClick();
                 Assert.Equal("' mov x, #1\n' mov y, #2", Clipboard.GetText());
             }
         }
