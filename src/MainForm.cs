@@ -3503,18 +3503,17 @@ namespace AACclient
 
         /// <summary>
         /// Overwrite mode is imitated by keeping one character selected, so the next keystroke
-        /// replaces it. A left arrow (key code 37) moves back one more character to make up for
-        /// that selection.
+        /// replaces it. A left arrow moves back one more character to make up for that selection.
         /// </summary>
         private void rtxSource_KeyUp(object sender, KeyEventArgs e)
         {
             
-            if (e.KeyValue == 9) // tab
+            if (e.KeyValue == (int)Keys.Tab)
                 this.ProcessTabKey ( (sender as RichTextBox));
 
             if (InOverwriteMode)
             { 
-               if (e.KeyValue == 37) // LeftArrow
+               if (e.KeyValue == (int)Keys.Left)
                 { 
                     (sender as RichTextBox).SelectionStart = (sender as RichTextBox).SelectionStart - 1;
                 }
@@ -3527,13 +3526,12 @@ namespace AACclient
         }
 
         /// <summary>
-        /// Key codes used: 79 or 111 is O, 45 is Insert, 82 or 114 is R, 76 or 108 is L, 9 is Tab.
         /// Tab is suppressed on key down and handled on key up by ProcessTabKey.
         /// </summary>
         private void rtxSource_KeyDown(object sender, KeyEventArgs e)
         {
-            bool ctrlO = e.Control && ((e.KeyValue == 79) || (e.KeyValue == 111));
-            bool insertKey = (e.KeyValue == 45);
+            bool ctrlO = e.Control && ((e.KeyValue == 'O') || (e.KeyValue == 'o'));
+            bool insertKey = (e.KeyValue == (int)Keys.Insert);
 
             
             if (ctrlO || insertKey)
@@ -3549,23 +3547,23 @@ namespace AACclient
                 return;
             }
 
-            if (e.Control && (e.KeyValue == 82 || e.KeyValue == 114))
+            if (e.Control && (e.KeyValue == 'R' || e.KeyValue == 'r'))
             { 
                 this.ProcessRedoKeyCombo (sender as RichTextBox);
                 e.SuppressKeyPress = true;
             }
 
-            else if (e.Control && !e.Shift && (e.KeyValue == 76 || e.KeyValue == 108))
+            else if (e.Control && !e.Shift && (e.KeyValue == 'L' || e.KeyValue == 'l'))
             {
                 this.ProcessDeleteLineKeyCombo(sender as RichTextBox);
                 e.SuppressKeyPress = true;
             }
-            else if (e.Control && e.Shift && (e.KeyValue == 76 || e.KeyValue == 108))
+            else if (e.Control && e.Shift && (e.KeyValue == 'L' || e.KeyValue == 'l'))
             {
                 this.ProcessDeleteToEOLKeyCombo(sender as RichTextBox);
                 e.SuppressKeyPress = true;
             }   
-            else if (e.KeyValue == 9) // tab
+            else if (e.KeyValue == (int)Keys.Tab)
             {
                 e.SuppressKeyPress = true;
             }
