@@ -326,18 +326,14 @@ namespace AACclient
             this.Size = AACclient.Properties.Settings.Default.mainFormSize;
             this.TabStopString = AACclient.Properties.Settings.Default.StickyTabsString;
 
-            bool editingEnabled = false;
-            if (!editingEnabled)
-            {
-                writeOutputFileToolStripMenuItem.Enabled = false;
-                writeToolStripMenuItem.Enabled = false;
-                writeToolStripMenuItem1.Enabled = false;
-                refreshToolStripMenuItem.Enabled = false;
-                refreshToolStripMenuItem1.Enabled = false;
+            writeOutputFileToolStripMenuItem.Enabled = false;
+            writeToolStripMenuItem.Enabled = false;
+            writeToolStripMenuItem1.Enabled = false;
+            refreshToolStripMenuItem.Enabled = false;
+            refreshToolStripMenuItem1.Enabled = false;
 
-                setTabsToolStripMenuItem.Enabled = false;
-                shortcutKeysToolStripMenuItem.Enabled = false;
-            }
+            setTabsToolStripMenuItem.Enabled = false;
+            shortcutKeysToolStripMenuItem.Enabled = false;
         }
 
         private void ShowColoredLine(string line, Color color)
@@ -1037,7 +1033,7 @@ namespace AACclient
                                 ProcessSubroutineStatements();
                                 break;
                             case "indentgencode":
-                                ProcessIndentStatements();;
+                                ProcessIndentStatements();
                                 break;
 
                             case "numtopblanklines":
@@ -2077,7 +2073,6 @@ namespace AACclient
             if (LineParts[0].ToLower() == "declaresub")
             {
                 List<string> nameList = new List<string>();
-                nameList.Clear();
                 try
                 {
                     int index = 1;
@@ -3055,7 +3050,7 @@ namespace AACclient
                 ExtraCodeLine.label = CaseTargLabels[CaseLevel - 1] ;
                 PrettyPrintCodeLine(ExtraCodeLine);
 
-                CaseTargLabels[CaseLevel - 1] = AAClabelPrefix + CurrentLabelIndex.ToString();;
+                CaseTargLabels[CaseLevel - 1] = AAClabelPrefix + CurrentLabelIndex.ToString();
 
                 CurrentLabelIndex ++;
                 
@@ -3768,7 +3763,7 @@ namespace AACclient
             {
                 Point mousePosition = this.Location;
                 mousePosition.X += e.X;
-                mousePosition.Y += e.Y;;
+                mousePosition.Y += e.Y;
                 contextMenuForOutputTab.Show(mousePosition);
             }
         }
