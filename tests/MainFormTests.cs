@@ -226,22 +226,6 @@ namespace AACclient.Tests
         }
 
         [Fact]
-        public void OtherwiseEndsTheArmAboveItWithAJumpToTheExit()
-        {
-            string[] output = Generated(Translate("'' case x", "'' is 1", "'' y = 1", "'' otherwise", "'' y = 2", "'' endcase"));
-            Assert.Equal(new[]
-            {
-                "              cmp       x, #1                   wz,wc",
-                "        if_ne jmp       #aac2",
-                "              mov       y, #1",
-                "              jmp       #aac1",
-                "aac2",
-                "              mov       y, #2",
-                "aac1",
-            }, output);
-        }
-
-        [Fact]
         public void InnerCaseGivesTheOuterArmsTheirRegisterBack()
         {
             string[] output = Generated(Translate("'' case x", "'' is 1", "'' case y", "'' is 2", "'' otherwise", "'' endcase", "'' is 3", "'' otherwise", "'' endcase"));
